@@ -84,8 +84,8 @@ namespace CDBurnerXP
         }
 
         /// <summary>
-        /// Matches "-speed" against each supported ratio with trailing zeros trimmed, so the text
-        /// must equal that trimmed form. 0 is returned when nothing matches or no speed was given.
+        /// Matches "-speed" against the text of each supported ratio, so "40" picks 40x. 0 is
+        /// returned when nothing matches or no speed was given.
         /// </summary>
         private static int GetSpeed(Drive device, CommandLineOptions options)
         {
@@ -93,7 +93,7 @@ namespace CDBurnerXP
             {
                 foreach (DriveSpeed speed in device.DriveInfo.SupportedWriteSpeeds)
                 {
-                    if (options.Arguments["-speed"] == speed.SpeedRatio.ToString().TrimEnd(new char[] { '0' }))
+                    if (options.Arguments["-speed"] == speed.SpeedRatio.ToString())
                     {
                         return speed.Speed;
                     }

@@ -134,18 +134,17 @@ namespace CDBurnerXP.CommandLine
                         }
                         try
                         {
-                            // Non-numeric text becomes ArgumentNullException, which Main reports
-                            // as "no arguments", not as an invalid device. The number itself is
-                            // not range-checked here.
+                            // Non-numeric text and numbers out of range are reported as an
+                            // invalid "device". The number itself is not range-checked here.
                             m_DeviceIndex = Convert.ToInt16(value);
                         }
                         catch (OverflowException ex)
                         {
                             throw new ArgumentException(ex.Message, "device");
                         }
-                        catch (FormatException)
+                        catch (FormatException ex)
                         {
-                            throw new ArgumentNullException("device");
+                            throw new ArgumentException(ex.Message, "device");
                         }
                         break;
                     case "-file":
@@ -163,8 +162,11 @@ namespace CDBurnerXP.CommandLine
                         m_FilesAndFolders.Add(new FileFolderArgument(source, target));
                         break;
                     default:
-                        // Add throws ArgumentException on a repeated key, which Main reports with
-                        // the key as an invalid argument.
+                        // A repeated key is reported by Main as an invalid argument.
+                        if (m_Arguments.ContainsKey(key))
+                        {
+                            throw new ArgumentException("The argument is given more than once.", key);
+                        }
                         m_Arguments.Add(key, value);
                         break;
                 }
