@@ -85,6 +85,7 @@ namespace CDBurnerXP
             if (!options.FilesAndFolders.HasAtLeastOneFile())
             {
                 Console.WriteLine("No image file given.");
+                Environment.ExitCode = -1;
                 return;
             }
 

@@ -30,6 +30,7 @@ namespace CDBurnerXP
             if (deviceIndex < 0 || deviceIndex >= BurningEngine.StarBurnEngine.Drives.Count)
             {
                 Console.WriteLine("Drive index '{0}' is invalid.", deviceIndex);
+                Environment.ExitCode = -1;
                 return false;
             }
             m_Device = deviceIndex;

@@ -22,13 +22,13 @@ namespace CDBurnerXP
             catch (ArgumentNullException)
             {
                 Console.WriteLine("No command line arguments given.");
-                // Argument errors still return exit code 0.
-                return 0;
+                // Argument errors return -1, like a missing SPTD driver, so scripts see the failure.
+                return -1;
             }
             catch (ArgumentException ex)
             {
                 Console.WriteLine("The following command line argument is invalid: " + ex.ParamName);
-                return 0;
+                return -1;
             }
 
             // With "-sptd" the SPTD transport is chosen before any command touches the engine; a
@@ -90,7 +90,8 @@ namespace CDBurnerXP
                 return ex.ErrorCode;
             }
 
-            return 0;
+            // A command that refused its arguments has set the exit code.
+            return Environment.ExitCode;
         }
     }
 }

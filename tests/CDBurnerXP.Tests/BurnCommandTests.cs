@@ -68,7 +68,7 @@ namespace CDBurnerXP.Tests
             {
                 (int exitCode, string output) = run.Run("BurnIso", "-device:E", "-folder:" + run.Root);
 
-                Assert.Equal(0, exitCode);
+                Assert.Equal(255, exitCode);
                 Assert.Equal("No image file given.", output.Trim());
                 Assert.Empty(Directory.GetFileSystemEntries(run.Disc));
             }

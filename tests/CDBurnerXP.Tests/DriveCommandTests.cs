@@ -67,7 +67,7 @@ namespace CDBurnerXP.Tests
             {
                 (int exitCode, string output) = run.Run(args);
 
-                Assert.Equal(0, exitCode);
+                Assert.Equal(255, exitCode);
                 Assert.Equal(message, output.Trim());
             }
         }
