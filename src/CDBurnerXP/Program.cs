@@ -37,9 +37,9 @@ namespace CDBurnerXP
             {
                 // A separate engine instance is used only for the driver check.
                 StarBurnX tmpEngine = new StarBurnX();
-                byte spdtDriverVersion;
-                byte isSpdtActive;
-                if (tmpEngine.CheckSPTDDriver(out spdtDriverVersion, out isSpdtActive))
+                byte sptdDriverVersion;
+                byte isSptdActive;
+                if (tmpEngine.CheckSPTDDriver(out sptdDriverVersion, out isSptdActive))
                 {
                     BurningEngine.DeviceDriver = STARBURN_TRANSPORT.STRA_SPTD;
                 }
