@@ -18,9 +18,9 @@ namespace CDBurnerXP.CommandLine
             {
                 try
                 {
-                    return System.IO.File.Exists(this.SourcePath);
+                    return File.Exists(this.SourcePath);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return false;
                 }
@@ -33,9 +33,9 @@ namespace CDBurnerXP.CommandLine
             {
                 try
                 {
-                    return System.IO.Directory.Exists(this.SourcePath);
+                    return Directory.Exists(this.SourcePath);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return false;
                 }
