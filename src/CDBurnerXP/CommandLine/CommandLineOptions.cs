@@ -80,11 +80,11 @@ namespace CDBurnerXP.CommandLine
             // Dashes are stripped and case ignored, so "--Eject", "-eject" and "eject" all match.
             // An unknown word leaves m_Command at its default, ListDrives.
             string commandString = args[0].Replace("-", "").ToLower();
-            foreach (object cmd in Enum.GetValues(typeof(Command)))
+            foreach (Command cmd in Enum.GetValues(typeof(Command)))
             {
                 if (cmd.ToString().ToLower() == commandString)
                 {
-                    m_Command = (Command)cmd;
+                    m_Command = cmd;
                     break;
                 }
             }
@@ -149,7 +149,6 @@ namespace CDBurnerXP.CommandLine
                         break;
                     case "-file":
                     case "-folder":
-                        string source = value;
                         string target = "";
                         // For "-folder[music\rock]:X" the target is "music\rock"; without brackets
                         // the target stays empty.
@@ -159,7 +158,7 @@ namespace CDBurnerXP.CommandLine
                             int pos = key.IndexOf('[');
                             target = target.Substring(pos + 1, target.Length - pos - 1);
                         }
-                        m_FilesAndFolders.Add(new FileFolderArgument(source, target));
+                        m_FilesAndFolders.Add(new FileFolderArgument(value, target));
                         break;
                     default:
                         // A repeated key is reported by Main as an invalid argument.
